@@ -1,0 +1,369 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Data;
+
+namespace NorleRio
+{
+    /// <summary>
+    /// Lenient conversions: null, DBNull, unparseable text and exceptions all return the supplied
+    /// default instead of throwing.
+    /// </summary>
+    public static class myConvert
+    {
+        /// <summary>
+        /// Convert an object to string
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns>empty string if error</returns>
+        public static string ToString(object o)
+        {
+            return ToString(o, string.Empty);
+        }
+        /// <summary>
+        /// Convert an object to string
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">string to return if conversion fails</param>
+        /// <returns>the default string if error ocurrs</returns>
+        public static string ToString(object o, string def)
+        {
+            // Convert.ToString(null) gives an empty string, so the default is used only when
+            // conversion throws.
+            try { return Convert.ToString(o); }
+            catch { return def; }
+        }
+        /// <summary>
+        /// convert an object to boolean
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns>False if error occurs</returns>
+        public static bool ToBoolean(object o)
+        {
+            return ToBoolean(o, false);
+        }
+        /// <summary>
+        /// convert an object to boolean
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">value to return if conversion fails</param>
+        /// <returns>the default value if an error occurs</returns>
+        public static bool ToBoolean(object o, bool def)
+        {
+            try
+            {
+                if (o == null || (o is DBNull)) return def;
+                // Strings must be "True" or "False" in any case; "1" or "yes" give the default.
+                if (o is string || o is char)
+                {
+                    bool val;
+                    if (!bool.TryParse(o is char ? ((char)o).ToString() : (string)o, out val))
+                        val = def;
+                    return val;
+                }
+                // Dates have no boolean meaning here, so the default is returned rather than
+                // letting Convert throw.
+                if (o is DateTime) return def;
+                return Convert.ToBoolean(o);
+            }
+            catch
+            {
+                return def;
+            }
+        }
+        /// <summary>
+        /// convert an object to double
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns>0 if an error occurs</returns>
+        public static double ToDouble(object o)
+        {
+            return ToDouble(o, 0.0);
+        }
+        /// <summary>
+        /// convert an object to double
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">value to return if conversion fails</param>
+        /// <returns>the default value if an error ocurrs</returns>
+        public static double ToDouble(object o, double def)
+        {
+            try
+            {
+                if (o == null || (o is DBNull)) return def;
+                if (o is string || o is char)
+                {
+                    double val;
+                    // TryParse uses the current culture, so decimal separators follow the
+                    // machine's settings.
+                    if (!double.TryParse(o is char ? ((char)o).ToString() : (string)o, out val))
+                        val = def;
+                    return val;
+                }
+                // Dates convert to milliseconds since DateTime.MinValue; ToDateTime(double)
+                // reverses this.
+                if (o is DateTime) return ((DateTime)o).Ticks / 10000;
+                return Convert.ToDouble(o);
+            }
+            catch
+            {
+                return def;
+            }
+        }
+        /// <summary>
+        /// convert an object to int
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns>0 if an error occurs</returns>
+        public static int ToInt(object o)
+        {
+            return ToInt32(o,0);
+        }
+        /// <summary>
+        /// convert an object to int
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">value to return if conversion fails</param>
+        /// <returns>the default value if an error ocurrs</returns>
+        public static int ToInt(object o, int def)
+        {
+            return ToInt32(o,def);
+        }
+        /// <summary>
+        /// convert an object to int
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns>0 if an error occurs</returns>
+        public static int ToInt32(object o)
+        {
+            return ToInt32(o, 0);
+        }
+        /// <summary>
+        /// convert an object to int
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">value to return if conversion fails</param>
+        /// <returns>the default value if an error ocurrs</returns>
+        public static int ToInt32(object o, int def)
+        {
+            try
+            {
+                if (o == null || (o is DBNull)) return def;
+                if (o is string || o is char)
+                {
+                    int val;
+                    if (!int.TryParse(o is char ? ((char)o).ToString() : (string)o, out val))
+                        val = def;
+                    return val;
+                }
+                if (o is bool) return ((bool)o) ? 1 : 0;
+                // Dates convert to whole minutes since DateTime.MinValue (600,000,000 ticks per
+                // minute); ToDateTime(int) reverses this.
+                if (o is DateTime) return (int)(((DateTime)o).Ticks / 600000000L);
+                if (o is double)
+                {
+                    // Out-of-range doubles clamp to the int limits rather than overflowing;
+                    // in-range values are rounded by Convert (2.5 gives 2, 3.5 gives 4).
+                    if ((double)o >= 2147483647D) return int.MaxValue;
+                    if ((double)o <= -2147483648D) return int.MinValue;
+                }
+                return Convert.ToInt32(o);
+            }
+            catch
+            {
+                return def;
+            }
+        }
+        /// <summary>
+        /// convert object to Int64
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns>0 if fails</returns>
+        public static long ToInt64(object o)
+        {
+            return ToInt64(o, 0L);
+        }
+        /// <summary>
+        /// convert object to Int64
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">value to return if fails</param>
+        /// <returns></returns>
+        public static long ToInt64(object o, long def)
+        {
+            try
+            {
+                if (o == null || (o is DBNull)) return def;
+                if (o is string || o is char)
+                {
+                    long val;
+                    if (!long.TryParse(o is char ? ((char)o).ToString() : (string)o, out val))
+                        val = def;
+                    return val;
+                }
+                if (o is bool) return ((bool)o) ? 1L : 0L;
+                // Same minute count as ToInt32, without the int overflow for recent dates.
+                if (o is DateTime) return ((DateTime)o).Ticks / 600000000L;
+                if (o is double)
+                {
+                    // Clamps at the long limits; for floats, Convert.ToInt64 rounds to even like
+                    // ToInt32.
+                    if ((double)o >= 9223372036854775807D) return long.MaxValue;
+                    if ((double)o <= -9223372036854775808D) return long.MinValue;
+                }
+                return Convert.ToInt64(o);
+            }
+            catch
+            {
+                return def;
+            }
+        }
+        /// <summary>
+        /// convert an object to DateTime
+        /// </summary>
+        /// <param name="o"></param>
+        /// <returns>DateTime.MinValue if fails</returns>
+        public static DateTime ToDateTime(object o)
+        {
+            return ToDateTime(o, DateTime.MinValue, string.Empty);
+        }
+        /// <summary>
+        /// convert an object to DateTime
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">value to return if fails</param>
+        /// <returns>default value if fails</returns>
+        public static DateTime ToDateTime(object o, DateTime def)
+        {
+            return ToDateTime(o, def, string.Empty);
+        }
+        /// <summary>
+        /// convert an object to a DateTime
+        /// </summary>
+        /// <param name="o"></param>
+        /// <param name="def">value to return if fails</param>
+        /// <param name="fmt">date format</param>
+        /// <returns>default value if fails</returns>
+        public static DateTime ToDateTime(object o, DateTime def, string fmt)
+        {
+            try
+            {
+                if (o == null || (o is DBNull)) return def;
+                if (o is string)
+                {
+                    DateTime dt;
+                    if (!string.IsNullOrEmpty(fmt))
+                    {
+                        DateTimeStyles styles = DateTimeStyles.AllowInnerWhite |
+                            DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite |
+                            DateTimeStyles.NoCurrentDateDefault;
+                        // An exact format is strict apart from whitespace; with
+                        // NoCurrentDateDefault a time-only format yields date 0001-01-01, not
+                        // today.
+                        if (!DateTime.TryParseExact((string)o, fmt, null, styles, out dt))
+                            dt = def;
+                    }
+                    else if (!DateTime.TryParse((string)o, out dt))
+                        dt = def;
+                    return dt;
+                }
+                if (o is double)
+                {
+                    DateTime dt = DateTime.MinValue;
+                    return dt.AddMilliseconds((double)o);
+                }
+                if (o is int)
+                {
+                    DateTime dt = DateTime.MinValue;
+                    // Inverse of ToInt32(DateTime): the int is minutes after DateTime.MinValue.
+                    return dt.AddMinutes((int)o);
+                }
+                if (o is DateTime) return (DateTime)o;
+                // Other types, such as long or decimal, give the default instead of a conversion.
+                return def;
+            }
+            catch
+            {
+                return def;
+            }
+        }
+
+        public static byte[] ToByteArray(object o)
+        {
+            try
+            {
+                if (o != null)
+                    return (byte[])o;
+                return null;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+        public static int StrToIntDef(string s, int def)
+        {
+            return myConvert.ToInt32(s, def);
+        }
+        public static double StrToFloatDef(string s, double def)
+        {
+            return myConvert.ToDouble(s, def);
+        }
+        public static DateTime StrToDate(string s)
+        {
+            return ToDateTime(s, DateTime.MinValue, string.Empty);
+        }
+        public static DateTime StrToDate(string s, string fmt)
+        {
+            return ToDateTime(s, DateTime.MinValue, fmt);
+        }
+
+        /// <summary>
+        /// Two uppercase hex digits per byte: {0x0A, 0xFF} gives "0AFF".
+        /// </summary>
+        public static string ByteArrayToString(Byte[] abData)
+        {
+            StringBuilder sb = new StringBuilder(abData.Length*2);
+            for (int i = 0; i < abData.Length; i++)
+                sb.AppendFormat("{0:X2}", abData[i]);
+            return sb.ToString();
+        }
+        public static string[][] DataTableToStringArray(DataTable dt)
+        {
+            List<string[]> rows = new List<string[]>();
+            if (dt != null)
+            {
+                List<string> flds = new List<string>();
+                foreach (System.Data.DataColumn dc in dt.Columns)
+                    flds.Add(dc.ColumnName);
+                // The first row holds column names; each row after that has one string per column,
+                // in the same order.
+                rows.Add(flds.ToArray());//fields in 1st row
+                List<string> lst = new List<string>();
+                foreach (System.Data.DataRow dr in dt.Rows)
+                {
+                    lst.Clear();
+                    foreach (string f in flds)
+                    {
+                        try
+                        {
+                            if (dr[f] != null)
+                            {
+                                // If a value's ToString throws, the message is stored in its place
+                                // so the columns stay aligned.
+                                try { lst.Add(dr[f].ToString()); }
+                                catch (Exception labe) { lst.Add(labe.Message); }
+                            }
+                            else lst.Add("");
+                        }
+                        catch { }
+                    }
+                    rows.Add(lst.ToArray());
+                }
+            }
+            return rows.ToArray();
+        }
+    }
+}
