@@ -253,6 +253,7 @@ namespace DalsaRa {
          upDate.DoSQL("EXEC ApplySchdChanges");
          DisplayLastError(upDate);
          upDate.Close();
+         UpdateSchd();
       }
 
       private void AddStatus(string stat) {

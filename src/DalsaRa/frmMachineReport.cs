@@ -219,9 +219,9 @@ namespace DalsaRa
         // The fields of the last record are stored before dbSkip moves on, because the break test
         // below reads the next row.
         go=stmt.dbSkip();
-        // A break happens on a change of date, shift, job or work center; nothing runs after the
-        // last row, so the final group gets no rpt3a insert or detail subtotal.
-        if (go && (last_date != stmt.dtfetch("sdate") || curr_shift != whatshift(stmt.ifetch("stime")) || curr_job != stmt.fetch("mfg_root")+stmt.fetch("mfg_proc") || curr_wc != stmt.fetch("workcenter")))
+        // A break happens on a change of date, shift, job or work center, and after the last
+        // row, where the fetches give empty values, so the final group is closed too.
+        if (!go || (last_date != stmt.dtfetch("sdate") || curr_shift != whatshift(stmt.ifetch("stime")) || curr_job != stmt.fetch("mfg_root")+stmt.fetch("mfg_proc") || curr_wc != stmt.fetch("workcenter")))
         {
           switch (report)
           {

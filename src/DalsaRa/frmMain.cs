@@ -66,6 +66,8 @@ namespace DalsaRa
         }
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
         {
+            Properties.Settings.Default.WindowGeometry = FormState.GeometryToString(this);
+            Properties.Settings.Default.Save();
         }
 
         private void symixFilesToolStripMenuItem_Click(object sender, EventArgs e)

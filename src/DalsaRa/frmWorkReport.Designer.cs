@@ -15,7 +15,7 @@ namespace DalsaRa
 
         private void InitializeComponent()
         {
-            this.dgvPreviewPrint = new OBRAZO.Grids.MyDGV();
+            this.dgvPreviewPrint = new DMT.Grids.MyDGV();
             ((System.ComponentModel.ISupportInitialize)(this.dgvPreviewPrint)).BeginInit();
             this.SuspendLayout();
             // 
@@ -46,6 +46,6 @@ namespace DalsaRa
             this.ResumeLayout(false);
         }
 
-        public OBRAZO.Grids.MyDGV dgvPreviewPrint;
+        public DMT.Grids.MyDGV dgvPreviewPrint;
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ServiceProcess;
-using OBRAZO.Grids;
+using DMT.Grids;
 
 namespace DalsaRa
 {
