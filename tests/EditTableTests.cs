@@ -39,8 +39,8 @@ namespace DalsaRa.Tests
         }
 
         /// <summary>
-        /// Employees are keyed by emp_id, not by an identity; a value the database refuses is
-        /// shown as an error and saves nothing.
+        /// Employees are keyed by emp_id, not by an identity; a row the database refuses (a second
+        /// employee 0007) is shown as an error.
         /// </summary>
         [Fact]
         public void EmployeeEditorSavesByEmpIdAndShowsWhatTheDatabaseRefuses()
@@ -54,7 +54,9 @@ namespace DalsaRa.Tests
                 t.Rows[0]["last_name"] = "Long";
                 t.Rows[0]["stime"] = 800;
                 Ui.Press(frm, "btnSave");
-                t.Rows[0]["first_name"] = "A name longer than fifteen";
+                DataRow twin = t.NewRow();
+                twin["emp_id"] = "0007";
+                t.Rows.Add(twin);
                 Ui.Press(frm, "btnSave");
             });
             Assert.Single(others);

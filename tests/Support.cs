@@ -98,15 +98,16 @@ namespace DalsaRa.Tests
             List<string> others = new List<string>();
             Exception failure = null;
             bool driven = false;
-            Timer timer = new Timer();
-            timer.Interval = 200;
-            timer.Tick += delegate
+            // Two timers: Mono doesn't tick a timer again while its own Tick runs, so the one that
+            // closes message boxes keeps going while the other drives T.
+            Timer driver = new Timer();
+            Timer watcher = new Timer();
+            driver.Interval = watcher.Interval = 200;
+            driver.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (!f.Visible)
-                        continue;
-                    if (f is T && !driven)
+                    if (f is T && f.Visible && !driven)
                     {
                         driven = true;
                         try { drive((T)f); }
@@ -114,7 +115,13 @@ namespace DalsaRa.Tests
                         if (f.Visible) f.Close();
                         return;
                     }
-                    if (f.Modal && !(f is T))
+                }
+            };
+            watcher.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.Visible && f.Modal && !(f is T))
                     {
                         others.Add(f.Text);
                         f.Close();
@@ -122,15 +129,16 @@ namespace DalsaRa.Tests
                     }
                 }
             };
-            timer.Start();
+            driver.Start();
+            watcher.Start();
             try
             {
                 open();
             }
             finally
             {
-                timer.Stop();
-                timer.Dispose();
+                driver.Dispose();
+                watcher.Dispose();
             }
             if (failure != null)
                 throw new Exception("Driving " + typeof(T).Name + " failed", failure);
