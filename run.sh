@@ -49,7 +49,11 @@ case "${1:-}" in
     sqlserver 14331 /tmp/DalsaRa-tests.db
     trap 'kill $stub' EXIT
     runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3 -name xunit.console.exe -path '*net48*' | head -n 1)
-    xvfb-run -a mono "$runner" tests/bin/Release/net48/DalsaRa.Tests.dll -parallel none -noshadow
+    xvfb-run -a mono "$runner" tests/bin/Release/net48/DalsaRa.Tests.dll -parallel none -noshadow \
+      -xml tests/bin/results.xml
+    passed=$(grep -o 'passed="[0-9]*"' tests/bin/results.xml | head -n 1 | tr -dc 0-9)
+    failed=$(grep -o 'failed="[0-9]*"' tests/bin/results.xml | head -n 1 | tr -dc 0-9)
+    echo "$passed passed, $failed failed"
     ;;
   start)
     install

@@ -1,4 +1,4 @@
-// A stand-in for Microsoft SQL Server for this project's tests (not a product): runs translated
+// A stand-in for Microsoft SQL Server for this project's runs and tests (not a product): runs translated
 // T-SQL statements on one SQLite database and describes their results in SQL Server's types.
 using System;
 using System.Collections.Generic;

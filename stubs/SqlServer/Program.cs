@@ -1,4 +1,4 @@
-// A stand-in for Microsoft SQL Server for this project's tests (not a product): a TDS server on
+// A stand-in for Microsoft SQL Server for this project's runs and tests (not a product): a TDS server on
 // 127.0.0.1 that runs the client's T-SQL on a SQLite database file.
 //   usage: dotnet SqlServer.dll <port> <database file> <schema.sql>
 using System;

@@ -1,4 +1,4 @@
-// A stand-in for Microsoft SQL Server for this project's tests (not a product): the TDS 7.4
+// A stand-in for Microsoft SQL Server for this project's runs and tests (not a product): the TDS 7.4
 // wire protocol side (packets, PRELOGIN, LOGIN7, SQL batches, RPC calls, result tokens).
 using System;
 using System.Collections.Generic;

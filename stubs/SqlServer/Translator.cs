@@ -1,4 +1,4 @@
-// A stand-in for Microsoft SQL Server for this project's tests (not a product): the T-SQL
+// A stand-in for Microsoft SQL Server for this project's runs and tests (not a product): the T-SQL
 // tokenizer and the rewrites from the T-SQL the program sends to SQLite's dialect.
 using System;
 using System.Collections.Generic;
