@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
@@ -34,30 +35,6 @@ namespace DMT.Grids
         {
             get { return mLandscape; }
             set { mLandscape = value; }
-        }
-
-        private bool addingRow;
-
-        /// <summary>
-        /// Mono's grid adds the data source's new row here and, through the position change that
-        /// AddNew makes, comes back here and adds a second one (mono/mono#12017). The nested call is
-        /// skipped.
-        /// </summary>
-        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
-        {
-            if (IsMono && addingRow)
-            {
-                return;
-            }
-            addingRow = true;
-            try
-            {
-                base.OnUserAddedRow(e);
-            }
-            finally
-            {
-                addingRow = false;
-            }
         }
 
         public void SetupPrint(string title, bool preview, bool gridLines)
@@ -379,6 +356,207 @@ namespace DMT.Grids
             // Rows that are not printed (the new row) at the end do not make another page.
             while (nextRow < Rows.Count && (Rows[nextRow].IsNewRow || !Rows[nextRow].Visible)) nextRow++;
             e.HasMorePages = nextRow < Rows.Count;
+        }
+
+        // Mono only: the row added on entering the new row, and its values then.
+        private bool addingRow;
+        private DataRow autoRow;
+        private object[] autoValues;
+
+        /// <summary>
+        /// Mono's grid mishandles its new row when bound to a table (mono/mono#12017: entering it adds
+        /// two rows, Tab then cancels one and throws). There, entering the new row adds a row to the
+        /// table instead (with the columns' default values) and moves to it; editing it is then plain
+        /// editing of an existing row. Left untouched, that row is removed again, as the grid does.
+        /// </summary>
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress,
+            bool validateCurrentCell, bool throughMouseClick)
+        {
+            if (IsMono && !addingRow && rowIndex >= 0)
+            {
+                int from = CurrentCell != null ? CurrentCell.RowIndex : -1;
+                if (autoRow != null && from >= 0 && rowIndex != from && RowOf(from) == autoRow)
+                {
+                    CommitCell();
+                    if (!AutoRowUntouched())
+                    {
+                        autoRow = null;
+                    }
+                    else if (rowIndex == NewRowIndex)
+                    {
+                        // Already on an empty added row: stay there.
+                        rowIndex = from;
+                        columnIndex = CurrentCell.ColumnIndex;
+                    }
+                    else
+                    {
+                        DropAutoRowLater();
+                    }
+                }
+                DataTable table = AllowUserToAddRows && rowIndex == NewRowIndex ? BoundTable() : null;
+                if (table != null)
+                {
+                    // Moves onto the new row that are not the user's (binding, position changes)
+                    // would start Mono's own add: refused.
+                    if (!ContainsFocus)
+                    {
+                        return false;
+                    }
+                    DataRow row = table.NewRow();
+                    addingRow = true;
+                    try
+                    {
+                        EndEdit();
+                        table.Rows.Add(row);
+                    }
+                    finally
+                    {
+                        addingRow = false;
+                    }
+                    rowIndex = GridIndexOf(row);
+                    if (rowIndex < 0)
+                    {
+                        return false;
+                    }
+                    autoRow = row;
+                    autoValues = row.ItemArray;
+                }
+            }
+            else if (IsMono && addingRow && rowIndex >= 0 && rowIndex == NewRowIndex && BoundTable() != null)
+            {
+                return false;
+            }
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
+
+        protected override void OnLeave(EventArgs e)
+        {
+            // Leaving the grid (e.g. for Save): an empty added row goes now, before the button acts.
+            if (IsMono && autoRow != null)
+            {
+                CommitCell();
+                DataRow row = autoRow;
+                bool untouched = AutoRowUntouched();
+                autoRow = null;
+                if (untouched)
+                {
+                    addingRow = true;
+                    try
+                    {
+                        CurrentCell = null;
+                        row.Delete();
+                    }
+                    finally
+                    {
+                        addingRow = false;
+                    }
+                }
+            }
+            base.OnLeave(e);
+        }
+
+        private void CommitCell()
+        {
+            addingRow = true;
+            try
+            {
+                EndEdit();
+            }
+            finally
+            {
+                addingRow = false;
+            }
+        }
+
+        private DataRow RowOf(int rowIndex)
+        {
+            if (rowIndex < 0 || rowIndex >= Rows.Count)
+            {
+                return null;
+            }
+            DataRowView view = Rows[rowIndex].DataBoundItem as DataRowView;
+            return view != null ? view.Row : null;
+        }
+
+        private int GridIndexOf(DataRow row)
+        {
+            for (int i = 0; i < Rows.Count; i++)
+            {
+                if (RowOf(i) == row)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        private bool AutoRowUntouched()
+        {
+            if (autoRow == null || autoRow.RowState != DataRowState.Added)
+            {
+                return false;
+            }
+            object[] values = autoRow.ItemArray;
+            for (int i = 0; i < values.Length && i < autoValues.Length; i++)
+            {
+                if (!Equals(values[i], autoValues[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the empty added row once the grid is done moving (removing it while the grid moves
+        /// off it breaks Mono's grid), unless something was typed into it by then.
+        /// </summary>
+        private void DropAutoRowLater()
+        {
+            DataRow row = autoRow;
+            object[] values = autoValues;
+            autoRow = null;
+            BeginInvoke((MethodInvoker)delegate
+            {
+                if (row.RowState != DataRowState.Added)
+                {
+                    return;
+                }
+                object[] now = row.ItemArray;
+                for (int i = 0; i < now.Length && i < values.Length; i++)
+                {
+                    if (!Equals(now[i], values[i]))
+                    {
+                        return;
+                    }
+                }
+                addingRow = true;
+                try
+                {
+                    row.Delete();
+                }
+                finally
+                {
+                    addingRow = false;
+                }
+            });
+        }
+
+        /// <summary>The DataTable behind DataSource (a table, a view, or a BindingSource over one), or null.</summary>
+        private DataTable BoundTable()
+        {
+            object source = DataSource;
+            BindingSource bs = source as BindingSource;
+            if (bs != null)
+            {
+                source = bs.List;
+            }
+            DataView view = source as DataView;
+            if (view != null)
+            {
+                return view.Table;
+            }
+            return source as DataTable;
         }
     }
 }
