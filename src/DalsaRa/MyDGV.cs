@@ -47,6 +47,8 @@ namespace DMT.Grids
         public void Print()
         {
             EndEdit();
+            // Columns as wide as their contents, so nothing prints cut.
+            AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
             using (PrintDocument doc = new PrintDocument())
             {
                 doc.DocumentName = printTitle.Length > 0 ? printTitle : "Grid";
