@@ -27,16 +27,10 @@ namespace DalsaRa
         /// <summary>
         /// Loads the rows of the chosen work center and date. New rows take that work center and date.
         /// </summary>
-        private bool ShowRows()
+        private void ShowRows()
         {
-            string workCenter = txtWorkCenter.Text.Trim();
-            if (workCenter.Length == 0)
-            {
-                MessageBox.Show("Please enter a work center", "Invalid Work Center", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
             // Padded to six digits as the Machine Activity Report pads them.
-            workCenter = workCenter.PadLeft(6, '0');
+            string workCenter = txtWorkCenter.Text.Trim().PadLeft(6, '0');
             txtWorkCenter.Text = workCenter;
             DateTime date = dtpDate.Value.Date;
 
@@ -73,12 +67,10 @@ namespace DalsaRa
                     dgvPreview.Columns["id"].ReadOnly = true;
                 }
                 sqlParamAdapter = sqlP;
-                return true;
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Production Entry", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
             }
         }
 

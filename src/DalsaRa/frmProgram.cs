@@ -15,8 +15,6 @@ namespace DalsaRa
         /// <summary>True for the Opto board, false for the Linx terminal. Set before ShowDialog.</summary>
         public bool ProgramOpto;
 
-        private const int ConnectTimeoutMs = 5000;
-
         public frmProgram()
         {
             InitializeComponent();
@@ -42,45 +40,23 @@ namespace DalsaRa
         private void btnProgram_Click(object sender, EventArgs e)
         {
             lblStatus.Text = string.Empty;
-            string address = txtAddress.Text.Trim();
-            int colon = address.LastIndexOf(':');
-            int port;
-            if (colon <= 0 || !int.TryParse(address.Substring(colon + 1), out port) || port <= 0 || port > 65535)
-            {
-                ShowError("The address must be host:port, e.g. 127.0.0.1:9100");
-                return;
-            }
-            string host = address.Substring(0, colon);
-            if (!File.Exists(txtFile.Text))
-            {
-                ShowError("Program file not found: " + txtFile.Text);
-                return;
-            }
-
             Cursor.Current = Cursors.WaitCursor;
-            btnProgram.Enabled = false;
             int sent = 0;
             try
             {
+                // The address is host:port, e.g. 127.0.0.1:9100.
+                string address = txtAddress.Text.Trim();
+                int colon = address.LastIndexOf(':');
                 string[] lines = File.ReadAllLines(txtFile.Text);
-                using (TcpClient client = new TcpClient())
+                using (TcpClient client = new TcpClient(address.Substring(0, Math.Max(colon, 0)), int.Parse(address.Substring(colon + 1))))
+                using (StreamWriter writer = new StreamWriter(client.GetStream(), Encoding.ASCII))
                 {
-                    IAsyncResult connect = client.BeginConnect(host, port, null, null);
-                    if (!connect.AsyncWaitHandle.WaitOne(ConnectTimeoutMs))
+                    writer.NewLine = "\r\n";
+                    foreach (string line in lines)
                     {
-                        throw new TimeoutException("No answer from " + address);
-                    }
-                    client.EndConnect(connect);
-                    using (NetworkStream stream = client.GetStream())
-                    using (StreamWriter writer = new StreamWriter(stream, Encoding.ASCII))
-                    {
-                        writer.NewLine = "\r\n";
-                        foreach (string line in lines)
-                        {
-                            writer.WriteLine(line);
-                            writer.Flush();
-                            sent++;
-                        }
+                        writer.WriteLine(line);
+                        writer.Flush();
+                        sent++;
                     }
                 }
                 lblStatus.Text = string.Format("Sent {0} lines", sent);
@@ -89,11 +65,7 @@ namespace DalsaRa
             {
                 ShowError(sent == 0 ? ex.Message : string.Format("Sent {0} lines, then: {1}", sent, ex.Message));
             }
-            finally
-            {
-                btnProgram.Enabled = true;
-                Cursor.Current = Cursors.Default;
-            }
+            Cursor.Current = Cursors.Default;
         }
 
         private void ShowError(string message)
