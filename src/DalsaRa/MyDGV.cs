@@ -37,6 +37,17 @@ namespace DMT.Grids
             set { mLandscape = value; }
         }
 
+        /// <summary>Ends the cell and the row being edited, so the bound table holds them.</summary>
+        public void EndRowEdit()
+        {
+            EndEdit();
+            BindingSource bs = DataSource as BindingSource;
+            if (bs != null)
+            {
+                bs.EndEdit();
+            }
+        }
+
         public void SetupPrint(string title, bool preview, bool gridLines)
         {
             printTitle = title ?? string.Empty;

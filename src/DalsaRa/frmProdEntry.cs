@@ -87,12 +87,7 @@ namespace DalsaRa
             }
             try
             {
-                dgvPreview.EndEdit();
-                BindingSource bs = dgvPreview.DataSource as BindingSource;
-                if (bs != null)
-                {
-                    bs.EndEdit();
-                }
+                dgvPreview.EndRowEdit();
                 sqlParamAdapter.Save();
             }
             catch (Exception ex)

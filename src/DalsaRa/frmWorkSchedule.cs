@@ -36,12 +36,7 @@ namespace DalsaRa
         private void btnOk_Click(object sender, EventArgs e)
         {
             // Pending edits go into the table so the caller's adapter saves them.
-            dgvPreview.EndEdit();
-            BindingSource bs = dgvPreview.DataSource as BindingSource;
-            if (bs != null)
-            {
-                bs.EndEdit();
-            }
+            dgvPreview.EndRowEdit();
             this.DialogResult = DialogResult.OK;
         }
 
