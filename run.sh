@@ -18,8 +18,10 @@ install() {
   fi
 }
 
+build_stub() { dotnet build stubs/SqlServer -c Release -o stubs/SqlServer/bin -nologo -v q; }
+
 build() {
-  dotnet build stubs/SqlServer -c Release -o stubs/SqlServer/bin -nologo -v q
+  build_stub
   dotnet build "$1" -c Release -nologo -v q
 }
 
@@ -57,7 +59,10 @@ case "${1:-}" in
     ;;
   start)
     install
-    build src/DalsaRa/DalsaRa.csproj
+    # Builds only what is not built yet: a software update the program made to its exe stays.
+    exe=src/DalsaRa/bin/Release/net48/DalsaRa.exe
+    [ -e stubs/SqlServer/bin/SqlServer.dll ] || build_stub
+    [ -e "$exe" ] || dotnet build src/DalsaRa/DalsaRa.csproj -c Release -nologo -v q
     printer
     mkdir -p /tmp/DalsaRa/MoveX /tmp/DalsaRa/NewSoftware "$here/data"
     sqlserver 14330 "$here/data/DalsaRa.db"
@@ -67,9 +72,9 @@ case "${1:-}" in
     device=$!
     trap 'kill $stub $device' EXIT
     if [ -n "${DISPLAY:-}" ]; then
-      mono src/DalsaRa/bin/Release/net48/DalsaRa.exe
+      mono "$exe"
     else
-      xvfb-run -a mono src/DalsaRa/bin/Release/net48/DalsaRa.exe
+      xvfb-run -a mono "$exe"
     fi
     ;;
   *) echo "usage: bash run.sh test|start" >&2; exit 2 ;;
