@@ -391,7 +391,7 @@ namespace DMT.Grids
                 if (autoRow != null && from >= 0 && rowIndex != from && RowOf(from) == autoRow)
                 {
                     CommitCell();
-                    if (!AutoRowUntouched())
+                    if (!RowUntouched(autoRow, autoValues))
                     {
                         autoRow = null;
                     }
@@ -449,7 +449,7 @@ namespace DMT.Grids
             {
                 CommitCell();
                 DataRow row = autoRow;
-                bool untouched = AutoRowUntouched();
+                bool untouched = RowUntouched(autoRow, autoValues);
                 autoRow = null;
                 if (untouched)
                 {
@@ -503,16 +503,17 @@ namespace DMT.Grids
             return -1;
         }
 
-        private bool AutoRowUntouched()
+        /// <summary>True while an added row still holds the values it was added with.</summary>
+        private static bool RowUntouched(DataRow row, object[] values)
         {
-            if (autoRow == null || autoRow.RowState != DataRowState.Added)
+            if (row == null || row.RowState != DataRowState.Added)
             {
                 return false;
             }
-            object[] values = autoRow.ItemArray;
-            for (int i = 0; i < values.Length && i < autoValues.Length; i++)
+            object[] now = row.ItemArray;
+            for (int i = 0; i < now.Length && i < values.Length; i++)
             {
-                if (!Equals(values[i], autoValues[i]))
+                if (!Equals(now[i], values[i]))
                 {
                     return false;
                 }
@@ -531,17 +532,9 @@ namespace DMT.Grids
             autoRow = null;
             BeginInvoke((MethodInvoker)delegate
             {
-                if (row.RowState != DataRowState.Added)
+                if (!RowUntouched(row, values))
                 {
                     return;
-                }
-                object[] now = row.ItemArray;
-                for (int i = 0; i < now.Length && i < values.Length; i++)
-                {
-                    if (!Equals(now[i], values[i]))
-                    {
-                        return;
-                    }
                 }
                 addingRow = true;
                 try
