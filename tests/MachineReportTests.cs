@@ -19,7 +19,7 @@ namespace DalsaRa.Tests
                 "INSERT INTO jobe (mfg_root, cust_name, alloy, qty_order) VALUES ('00001234', 'ACME WIRE', 'CU', 5000)",
                 "INSERT INTO routee (mfg_root, mfg_proc, workcenter, hrs_run, rtext1) VALUES ('00001234', '10', '000042', 100, 'DIA: 0.125')");
             string row = "INSERT INTO workdata (workcenter, descript, mfg_root, mfg_proc, sdate, stime, edate, etime, status, reason, weight, count) " +
-                "VALUES ('000042', 'Drawer 42', '00001234', '10', '2024-03-04 00:00:00', {0}, '{1} 00:00:00', {2}, '{3}', '{4}', {5}, {6})";
+                "VALUES ('000042', '12\" Drawer', '00001234', '10', '2024-03-04 00:00:00', {0}, '{1} 00:00:00', {2}, '{3}', '{4}', {5}, {6})";
             Db.Run(string.Format(row, 600, "2024-03-04", 700, "S", "01", 20, 2),
                 string.Format(row, 700, "2024-03-04", 730, "D01", "", 0, 0),
                 string.Format(row, 730, "2024-03-04", 800, "A", "", 50, 5),
@@ -113,7 +113,7 @@ namespace DalsaRa.Tests
         {
             Prepare();
             DataTable dt = Report(3);
-            Assert.Equal(new[] { "·", "DATA FOR: 000042 Drawer 42", "1234-10", "ACME WIRE", "CU", "0.125" }, Cells(dt.Rows[0], 0, 1, 2, 3, 4, 5));
+            Assert.Equal(new[] { "·", "DATA FOR: 000042 12\" Drawer", "1234-10", "ACME WIRE", "CU", "0.125" }, Cells(dt.Rows[0], 0, 1, 2, 3, 4, 5));
             Assert.Equal(new[] { "03/04/24 06:00", "03/04/24 07:00", "1.00", "S-01" }, Cells(dt.Rows[1], 2, 3, 4, 5));
             Assert.Equal("0.50", dt.Rows[4][4]);
             Assert.Equal(new[] { "Date 03/04/24", "Shift P1", "Total Hours=2.50", "Running Time= 1.00", "Total Lbs=120", "Running Lbs=100" },
@@ -123,6 +123,11 @@ namespace DalsaRa.Tests
             Assert.Equal(new[] { "On M/O <000012-10>", "Total Hours=6.50", "Running Time=5.00" }, Cells(dt.Rows[8], 0, 1, 2));
             Assert.Equal(new[] { "Total Hours on Work Center <000042>=6.50", "Running Time=5.00" }, Cells(dt.Rows[10], 0, 1));
             Assert.Equal(12, dt.Rows.Count);
+
+            // Exported to CSV, the description's quote is doubled.
+            string csv = Path.GetTempFileName();
+            TableToCSV.Export(dt, csv);
+            Assert.StartsWith("\"·\",\"DATA FOR: 000042 12\"\" Drawer\",\"1234-10\"", File.ReadAllLines(csv)[1]);
         }
 
         [Fact]

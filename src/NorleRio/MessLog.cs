@@ -35,7 +35,7 @@ namespace NorleRio
             }
             // Names starting with a backslash or a drive letter are kept. Others are placed in the
             // application folder.
-            if (!fLogFileName.StartsWith("\\") && !(fLogFileName.Substring(1, 1) == ":")) // not a relative or full path name
+            if (!fLogFileName.StartsWith("\\") && !(fLogFileName.IndexOf(":") == 1)) // not a relative or full path name
             {
                fLogFileName = ApplicationPath() + fLogFileName;
             }
@@ -47,6 +47,8 @@ namespace NorleRio
                 // Sets LDayOfWeek too, so the first flush of the same day does not delete the
                 // file.
                 OpenFile = GetDtFileName();
+                // With OverWrite, a file of the same name from an earlier day is started afresh.
+                if (OverWrite && myFile.Exists(OpenFile) && File.GetLastWriteTime(OpenFile).Date != DateTime.Today) myFile.Delete(OpenFile);
             }
             else
             {

@@ -160,8 +160,8 @@ namespace NorleRio
                 }
                 if (o is bool) return ((bool)o) ? 1 : 0;
                 // Dates convert to whole minutes since DateTime.MinValue (600,000,000 ticks per
-                // minute); ToDateTime(int) reverses this.
-                if (o is DateTime) return (int)(((DateTime)o).Ticks / 600000000L);
+                // minute); ToDateTime(int) reverses this. A date past an int of minutes gives def.
+                if (o is DateTime) return checked((int)(((DateTime)o).Ticks / 600000000L));
                 if (o is double)
                 {
                     // Out-of-range doubles clamp to the int limits rather than overflowing;

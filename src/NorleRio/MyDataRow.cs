@@ -177,13 +177,13 @@ namespace NorleRio
                     {
                         string x = " tt";
                         if (!result.Contains(x)) x = "tt";
-                        result = result.Replace(x, string.Empty).Replace("h:", "H:");
+                        result = result.Replace(x, string.Empty).Replace("h", "H");
                     }
                 }
                 else if (ampm)
                 {
                     result += " tt";
-                    result = result.Replace("H:", "h:");
+                    result = result.Replace("H", "h");
                 }
                 int nf = CountChars(":", result);
                 int ns = CountChars(":", s);

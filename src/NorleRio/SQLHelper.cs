@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace NorleRio {
     /* SqlHelper - helper class to deal with the messiness of building SQL queries
@@ -121,6 +122,7 @@ namespace NorleRio {
                 ColumnList.RemoveAt(ndx);
                 ValueList.RemoveAt(ndx);
                 QuotedList.RemoveAt(ndx);
+                if (ndx < CompareList.Count) CompareList.RemoveAt(ndx);
             }
         }
 
@@ -148,7 +150,7 @@ namespace NorleRio {
                 ColumnList.Add(CheckCols(colName.ToLower()));
                 ValueList.Add(CheckVals(val, colName));
                 QuotedList.Add(quotes);
-                ndx = ColumnList.Count;
+                ndx = ColumnList.Count - 1;
             }
             return ndx;
         }
@@ -196,7 +198,7 @@ namespace NorleRio {
             return Add(colName, i.ToString(), false);
         }
         public int Add(string colName, double f) {
-            return Add(colName, f.ToString(), false);
+            return Add(colName, f.ToString(CultureInfo.InvariantCulture), false);
         }
         public int Add(string colName, bool b) {
             // Booleans are stored as unquoted 1 or 0.
@@ -280,7 +282,7 @@ namespace NorleRio {
                 ColumnList.Add(CheckCols(colName.ToLower()));
                 ValueList.Add(items);
                 QuotedList.Add(quotes);
-                ndx = ColumnList.Count;
+                ndx = ColumnList.Count - 1;
             }
             return ndx;
         }
@@ -625,7 +627,7 @@ namespace NorleRio {
                     }
                     value = (string)ValueList[i];
                     // "= null" never matches in SQL, so an unquoted null test becomes "is".
-                    if (comp == "=" && value.ToLower() == "null") {
+                    if (comp == "=" && !(bool)QuotedList[i] && value.ToLower() == "null") {
                         comp = " is ";
                     }
                     final += FieldFixUp((string)ColumnList[i]) + comp;
@@ -695,9 +697,9 @@ namespace NorleRio {
                     int padding = Value.Length;
                     try {
                         if (Value.StartsWith("'") && Value.EndsWith("'")) {
-                            padding -= -2;
+                            padding -= 2;
                             if (padding > LengthList[fndx]) {
-                                Value = Value.Substring(1, LengthList[fndx] + 1) + "'";
+                                Value = Value.Substring(0, LengthList[fndx] + 1) + "'";
                             }
                         } else if (padding > LengthList[fndx]) {
                             // An unquoted value is cut to the schema length, so abcdef in a

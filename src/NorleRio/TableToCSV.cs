@@ -37,9 +37,8 @@ namespace NorleRio
                     {
                         line += ",";
                     }
-                    // Values are written exactly as ToString gives them, including any embedded
-                    // quotes.
-                    line += string.Format("\"{0}\"", row[LCV].ToString());
+                    // Embedded quotes in values are doubled.
+                    line += string.Format("\"{0}\"", FixCSVField(row[LCV].ToString()));
                 }
                 rows.WriteLine(line);
             }
