@@ -80,7 +80,7 @@ namespace DalsaRa.Tests
             Assert.Equal(6, dt.Rows.Count);
             // Hours, setup (S and D01), run (the chained "A" row counts from 08:00), down, run %,
             // lbs run, setup, total, count run, standard hours, efficiency.
-            Assert.Equal(new[] { "P1", "2.50", "1.50", "1.00", "0.00", "100.0%", "100.00", "20.00", "120.00", "10", "1.20", "-0.50%" },
+            Assert.Equal(new[] { "P1", "2.50", "1.50", "1.00", "0.00", "100.0%", "100.00", "20.00", "120.00", "10", "1.20", "120.00%" },
                 Cells(dt.Rows[0], 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14));
             Assert.Equal(new[] { "SHIFT TOTALS", "2.50", "100.0%", "1.20", "120.00%" }, Cells(dt.Rows[1], 0, 4, 8, 13, 14));
             // 22:00 to 02:00 is four hours of the third shift.

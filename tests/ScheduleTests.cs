@@ -9,11 +9,14 @@ namespace DalsaRa.Tests
 {
     public class ScheduleTests : ProgramTest
     {
+        /// <summary>
+        /// The file ends with a blank line.
+        /// </summary>
         const string MoveX =
             "H1234|ACME WIRE|CU|5000|20241231\n" +
             "D1234|10|42|5000|100|250|DIA: 0.125|FACT: 3|LUB: OIL|PKG: REEL\n" +
             "D1234|20|INSP|5000|0|0|DIA: 0.125\n" +
-            "D1234|30|BOGUS|100|0|0|DIA: 0.1\n";
+            "D1234|30|BOGUS|100|0|0|DIA: 0.1\n\n";
 
         static string WriteMoveX(string name, string text)
         {
@@ -96,6 +99,35 @@ namespace DalsaRa.Tests
             Assert.Equal(2, w.Rows.Count);
             Assert.Equal(new object[] { "000042", 5, "R", 500m, 0.125m, 3m, "OIL", "REEL", 5000 }, w.Rows[0].ItemArray);
             Assert.Equal(new object[] { "009699", 0, "", 0m, 0.125m, 1m, "", "", 5000 }, w.Rows[1].ItemArray);
+        }
+
+        /// <summary>
+        /// The archive folder can't be made (a file stands in its place): the MoveX file stays
+        /// where it was and nothing is imported.
+        /// </summary>
+        [Fact]
+        public void ScheduleKeepsTheMoveXFileItCannotArchive()
+        {
+            Prepare();
+            string file = WriteMoveX("movex.txt", MoveX);
+            string archive = MessLog.ApplicationPath() + "Imported";
+            if (Directory.Exists(archive))
+                Directory.Delete(archive, true);
+            File.WriteAllText(archive, string.Empty);
+            try
+            {
+                frmAskSched ask = new frmAskSched();
+                Ui.Field<CheckBox>(ask, "chkMakeNew").Checked = true;
+                Ui.Field<CheckBox>(ask, "chkDontStop").Checked = true;
+                Ui.Click(ask, "btnOk_Click");
+                Assert.Contains("Failed copy", Ui.Field<TextBox>(ask, "txtStatus").Text);
+                Assert.True(File.Exists(file));
+                Assert.Equal(77, Db.Rows("SELECT qty_done FROM routee").Rows[0][0]);
+            }
+            finally
+            {
+                File.Delete(archive);
+            }
         }
     }
 }

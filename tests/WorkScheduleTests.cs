@@ -43,6 +43,22 @@ namespace DalsaRa.Tests
             Assert.Equal(new object[] { "000044", 20m, 5m, 15m, System.DBNull.Value }, t.Rows[1].ItemArray);
         }
 
+        /// <summary>
+        /// A group row without a lub still takes the job's qty_done; a sub whose group row is
+        /// missing keeps its own converted count, counted once.
+        /// </summary>
+        [Fact]
+        public void FoldAddsQtyDoneToAGroupRowWithoutLubAndCountsALoneSubOnce()
+        {
+            Prepare();
+            Db.Run("UPDATE workschd SET lub = NULL WHERE workcenter = '000042'",
+                "INSERT INTO workschd (workcenter, priority, mfg_root, mfg_proc, act_count, strand) VALUES ('000045', 999, '00007777', '10', 50, 1)");
+            Global.MakeWorkTemp(false);
+            DataTable t = Db.Rows("SELECT workcenter, final_count FROM worktemp ORDER BY workcenter");
+            Assert.Equal(new object[] { "000042", 3640m }, t.Rows[0].ItemArray);
+            Assert.Equal(new object[] { "000045", 100m }, t.Rows[2].ItemArray);
+        }
+
         [Fact]
         public void WorkScheduleReportPrintsOneBlockPerWorkCenter()
         {

@@ -51,7 +51,7 @@ namespace DalsaRa
                         {
                             // The 'PP' mark makes sure qty_done is added to a group row only once,
                             // even when several sub-workcenters point at the same group row.
-                            SQL2.DoSQL(string.Format("UPDATE worktemp SET lub = 'PP', final_count = final_count + {0} WHERE lub <> 'PP' and workcenter = '{1}' and mfg_root = '{2}' and mfg_proc = '{3}'",
+                            SQL2.DoSQL(string.Format("UPDATE worktemp SET lub = 'PP', final_count = final_count + {0} WHERE (lub IS NULL or lub <> 'PP') and workcenter = '{1}' and mfg_root = '{2}' and mfg_proc = '{3}'",
                             SQL2.dfetch("qty_done"), Esc(gname), Esc(SQL.fetch("mfg_root")), Esc(SQL.fetch("mfg_proc"))));
                         }
                         // The sub-workcenter row is removed after its quantity has been folded
@@ -61,7 +61,7 @@ namespace DalsaRa
                             Esc(SQL.fetch("workcenter")), Esc(SQL.fetch("mfg_root")), Esc(SQL.fetch("mfg_proc"))));
                     }
                     else
-                        SQL2.DoSQL(string.Format("UPDATE worktemp SET final_count = {0} WHERE workcenter = '{1}' and mfg_root = '{2}' and mfg_proc = '{3}'",
+                        SQL2.DoSQL(string.Format("UPDATE worktemp SET final_count = {0}, act_count = 0 WHERE workcenter = '{1}' and mfg_root = '{2}' and mfg_proc = '{3}'",
                         qty, Esc(SQL.fetch("workcenter")), Esc(SQL.fetch("mfg_root")), Esc(SQL.fetch("mfg_proc"))));
                     
                 }

@@ -83,9 +83,9 @@ namespace DalsaRa
                     // The first character is the record type: H for a jobe row, D for a routee
                     // row; other lines are skipped. Fields are pipe-separated and mapped to
                     // columns by position.
-                    data = s.Substring(1).Split('|');
                     if (s.StartsWith("H") || s.StartsWith("D"))
                     {
+                        data = s.Substring(1).Split('|');
                         bool isHead = s.StartsWith("H");
                         int tableDefCount;
                         if (isHead)

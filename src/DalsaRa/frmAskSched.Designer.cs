@@ -306,13 +306,15 @@ namespace DalsaRa {
                   AddStatus("Failed copy: " + ex.Message);
                   OK = false;
                }
-               try {
-                  AddStatus(String.Format("Deleting {0}", fileName));
-                  System.IO.File.Delete(fileName);
-               }
-               catch (Exception ex) {
-                  AddStatus("Failed file delete: " + ex.Message);
-                  OK = false;
+               if (OK) {
+                  try {
+                     AddStatus(String.Format("Deleting {0}", fileName));
+                     System.IO.File.Delete(fileName);
+                  }
+                  catch (Exception ex) {
+                     AddStatus("Failed file delete: " + ex.Message);
+                     OK = false;
+                  }
                }
                if (OK) {
                   AddStatus(String.Format("Importing {0}", Path.GetFileName(destName)));
@@ -334,12 +336,17 @@ namespace DalsaRa {
                         }
                      }
                      System.TimeSpan timeOut = new TimeSpan(0, 0, 10);
-                     serviceController.WaitForStatus(ServiceControllerStatus.Stopped, timeOut);
+                     try {
+                        serviceController.WaitForStatus(ServiceControllerStatus.Stopped, timeOut);
+                     }
+                     catch (Exception ex) {
+                        AddStatus(ex.Message);
+                     }
                   }
                   AddStatus("Running CreateMakeSchd");
                   SqlStmt upDate = new SqlStmt("MainConn");
                   upDate.DoSQL("EXEC CreateMakeSchd");
-                  DisplayLastError(upDate);
+                  if (DisplayLastError(upDate)) OK = false;
                   upDate.Close();
                   if (!chkDontStop.Checked) {
                      AddStatus("Re-starting Linx/Opto Service");
@@ -429,6 +436,7 @@ namespace DalsaRa {
       private void tmrStatus_Tick(object sender, EventArgs e) {
          tmrStatus.Enabled = false;
          try {
+            serviceController.Refresh();
             lblServiceStatus.Text = "Service Status: " + serviceController.Status.ToString();
          }
          finally {

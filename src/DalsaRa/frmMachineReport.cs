@@ -393,7 +393,8 @@ namespace DalsaRa
           // Standard run hours are total pounds divided by the pounds-per-hour rate, e.g. 1200 /
           // 300 = 4.00.
           vals[13]=(stmt.dfetch("tlbs")/lbs_hr).ToString("##,##0.00");
-          zero=stmt.dfetch("run")-stmt.dfetch("setup");
+          // Efficiency is standard hours / run hours, as in the shift and date totals.
+          zero=stmt.dfetch("run");
           if (zero>0) zero=(stmt.dfetch("tlbs")/lbs_hr)/zero*100;
           vals[14]=zero.ToString("##,##0.00")+"%";
           dt.Rows.Add(vals);

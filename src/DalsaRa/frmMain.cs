@@ -36,7 +36,16 @@ namespace DalsaRa
                             string NewPath = System.IO.Path.ChangeExtension(myPath, ".old");
                             myFile.Delete(NewPath);
                             System.IO.File.Move(myPath, NewPath);
-                            System.IO.File.Copy(NewSoftware, myPath);
+                            try
+                            {
+                                System.IO.File.Copy(NewSoftware, myPath);
+                            }
+                            catch
+                            {
+                                // Puts the running program back, so the next start still finds it.
+                                System.IO.File.Move(NewPath, myPath);
+                                throw;
+                            }
                             bFound = true;
                         }
                     }
