@@ -23,21 +23,21 @@ namespace DalsaRa
             System.Data.DataTable schemaTable = stmt.Conn.GetSchema(tableName);
             List<DataDef> result = new List<DataDef>();
             string s;
-            DataDef log;
+            DataDef def;
             foreach (System.Data.DataRow row in schemaTable.Rows)
             {
                 s = ((string)row["COLUMN_NAME"]).ToLower();
                 if (s!="id" || !ignoreId)
                 {
-                    log = new DataDef();
-                    log.ColumnName = s;
-                    log.DataType = (string)row["DATA_TYPE"];
-                    log.Length = 0;
+                    def = new DataDef();
+                    def.ColumnName = s;
+                    def.DataType = (string)row["DATA_TYPE"];
+                    def.Length = 0;
                     // Non-character columns have no octet length, so the cast fails and the length
                     // stays 0.
-                    try { log.Length = (int)row["CHARACTER_OCTET_LENGTH"]; }
+                    try { def.Length = (int)row["CHARACTER_OCTET_LENGTH"]; }
                     catch { }
-                    result.Add(log);
+                    result.Add(def);
                 }
             }
             return result;

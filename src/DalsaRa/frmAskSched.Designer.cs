@@ -135,7 +135,7 @@ namespace DalsaRa {
          this.btnStartStop.Text = "Start / Stop";
          this.btnStartStop.UseVisualStyleBackColor = true;
          this.btnStartStop.Visible = false;
-         this.btnStartStop.Click += new System.EventHandler(this.button1_Click);
+         this.btnStartStop.Click += new System.EventHandler(this.btnStartStop_Click);
          // 
          // chkDontStop
          // 
@@ -203,23 +203,23 @@ namespace DalsaRa {
       // Admin - Update the work schedule with some data from the routing.
       // put Package back in.
       private void UpdateSchd() {
-         SqlStmt sLm2 = new SqlStmt("MainConn");
+         SqlStmt routing = new SqlStmt("MainConn");
          SqlStmt upDate = new SqlStmt("MainConn");
          SqlHelper sh = new SqlHelper(SqlHelper.dbType.SqlServer);
 
-         bool more = sLm2.DoSQL("SELECT workschd.id AS wid, routee.* FROM workschd, routee WHERE workschd.mfg_root = routee.mfg_root and workschd.mfg_proc = routee.mfg_proc");
+         bool more = routing.DoSQL("SELECT workschd.id AS wid, routee.* FROM workschd, routee WHERE workschd.mfg_root = routee.mfg_root and workschd.mfg_proc = routee.mfg_proc");
          while (more) {
             sh.Clear();
-            sh.Add("coating", MyConvert.MaxLength(MyConvert.GetText(sLm2, "COAT"), 4));
-            sh.Add("lub", MyConvert.MaxLength(MyConvert.GetText(sLm2, "LUB"), 4));
-            sh.Add("temp", MyConvert.MaxLength(MyConvert.GetText(sLm2, "TEMP"), 4));
-            double d = MyConvert.ToDouble(MyConvert.GetNumbers(sLm2, "DIA"));
+            sh.Add("coating", MyConvert.MaxLength(MyConvert.GetText(routing, "COAT"), 4));
+            sh.Add("lub", MyConvert.MaxLength(MyConvert.GetText(routing, "LUB"), 4));
+            sh.Add("temp", MyConvert.MaxLength(MyConvert.GetText(routing, "TEMP"), 4));
+            double d = MyConvert.ToDouble(MyConvert.GetNumbers(routing, "DIA"));
             sh.Add("diameter", d);
-            sh.Add("package", MyConvert.MaxLength(MyConvert.GetText(sLm2, "PKG"), 4));
-            sh.Add("tolerance", MyConvert.MaxLength(MyConvert.GetText(sLm2, "TOL"), 5));
-            sh.Add("strand", MyConvert.ToDouble(MyConvert.GetNumbers(sLm2, "FACT")));
-            sh.Add("qty_tot", sLm2.ifetch("qty_rel"));
-            int id = sLm2.ifetch("wid");
+            sh.Add("package", MyConvert.MaxLength(MyConvert.GetText(routing, "PKG"), 4));
+            sh.Add("tolerance", MyConvert.MaxLength(MyConvert.GetText(routing, "TOL"), 5));
+            sh.Add("strand", MyConvert.ToDouble(MyConvert.GetNumbers(routing, "FACT")));
+            sh.Add("qty_tot", routing.ifetch("qty_rel"));
+            int id = routing.ifetch("wid");
             if (d == 0) {
                MessageBox.Show("id = " + id);
             }
@@ -228,12 +228,12 @@ namespace DalsaRa {
             if (upDate.LastError != String.Empty) {
                MessageBox.Show(upDate.LastError);
             }
-            more = sLm2.dbSkip();
+            more = routing.dbSkip();
          }
          upDate.DoSQL("UPDATE workschd SET strand = 1 WHERE strand = 0");
 
          upDate.Close();
-         sLm2.Close();
+         routing.Close();
       }
 
       bool DisplayLastError(SqlStmt stmt) {
@@ -412,7 +412,7 @@ namespace DalsaRa {
 
       }
 
-      private void button1_Click(object sender, EventArgs e) {
+      private void btnStartStop_Click(object sender, EventArgs e) {
          if (serviceController.Status == ServiceControllerStatus.Running) {
             AddStatus("Stopping service");
             try {

@@ -361,12 +361,12 @@ namespace DalsaRa
         double mega_scount=0;
         double mega_count=0;
         double mega_stdrun=0;
-        double bs_hrs=0;
-        double bs_setup=0;
-        double bs_run=0;
-        double bs_weigh=0;
+        double shift_run_pct=0;
+        double date_run_pct=0;
+        double shift_eff=0;
+        double date_eff=0;
         double stdrun=0;
-        double zero=0;
+        double pct=0;
         while (go)
         {
           lbs_hr=stmt.dfetch("lbs_per_hr");
@@ -381,11 +381,11 @@ namespace DalsaRa
           vals[6]=stmt.fetch("run");
           // Down time is the hours left after setup and run.
           vals[7]=(stmt.dfetch("hrs")-stmt.dfetch("setup")-stmt.dfetch("run")).ToString("##,##0.00");
-          zero=stmt.dfetch("hrs")-stmt.dfetch("setup");
+          pct=stmt.dfetch("hrs")-stmt.dfetch("setup");
           // Run percent is run / (hrs - setup), e.g. run 6 of hrs 8 with setup 2 gives 100.0%; if
           // the denominator is not positive the raw difference is shown.
-          if (zero>0) zero=stmt.dfetch("run")/zero*100;
-          vals[8]=zero.ToString("#,##0.0")+"%";
+          if (pct>0) pct=stmt.dfetch("run")/pct*100;
+          vals[8]=pct.ToString("#,##0.0")+"%";
           vals[9]=stmt.fetch("albs");
           vals[10]=stmt.fetch("slbs");
           vals[11]=stmt.fetch("tlbs");
@@ -394,9 +394,9 @@ namespace DalsaRa
           // 300 = 4.00.
           vals[13]=(stmt.dfetch("tlbs")/lbs_hr).ToString("##,##0.00");
           // Efficiency is standard hours / run hours, as in the shift and date totals.
-          zero=stmt.dfetch("run");
-          if (zero>0) zero=(stmt.dfetch("tlbs")/lbs_hr)/zero*100;
-          vals[14]=zero.ToString("##,##0.00")+"%";
+          pct=stmt.dfetch("run");
+          if (pct>0) pct=(stmt.dfetch("tlbs")/lbs_hr)/pct*100;
+          vals[14]=pct.ToString("##,##0.00")+"%";
           dt.Rows.Add(vals);
           vals=new object[16];
           
@@ -421,17 +421,17 @@ namespace DalsaRa
             vals[5]=setup.ToString("#,##0.00");
             vals[6]=run.ToString("#,##0.00");
             vals[7]=(hrs-setup-run).ToString("#,##0.00");
-            bs_hrs=hrs-setup;
-            if (bs_hrs>0) bs_hrs=run/bs_hrs*100;
-            vals[8]=bs_hrs.ToString("##0.0")+"%";
+            shift_run_pct=hrs-setup;
+            if (shift_run_pct>0) shift_run_pct=run/shift_run_pct*100;
+            vals[8]=shift_run_pct.ToString("##0.0")+"%";
            vals[9]=prod.ToString("#,###,##0");
            vals[10]=rset.ToString("#,###,##0");
            vals[11]=weigh.ToString("#,###,##0");
            vals[12]=acount.ToString("#,###,###,##0");
             vals[13]=stdrun.ToString("#,###,##0.00");
-            bs_run=0;
-            if (run>0) bs_run=stdrun/run*100;
-            vals[14]=bs_run.ToString("#,###,#0.00")+"%";
+            shift_eff=0;
+            if (run>0) shift_eff=stdrun/run*100;
+            vals[14]=shift_eff.ToString("#,###,#0.00")+"%";
             dt.Rows.Add(vals);
             vals=new object[16];
         
@@ -456,17 +456,17 @@ namespace DalsaRa
               vals[5]=mega_setup.ToString("#,##0.00");
               vals[6]=mega_run.ToString("#,##0.00");
               vals[7]=(mega_hrs-mega_setup-mega_run).ToString("#,##0.00");
-              bs_setup=mega_hrs-mega_setup;
-              if (bs_setup>0) bs_setup=mega_run/bs_setup*100;
-              vals[8]=bs_setup.ToString("##0.0")+"%";
+              date_run_pct=mega_hrs-mega_setup;
+              if (date_run_pct>0) date_run_pct=mega_run/date_run_pct*100;
+              vals[8]=date_run_pct.ToString("##0.0")+"%";
               vals[9]=mega_prod.ToString("#,###,##0");
               vals[10]=mega_rset.ToString("#,###,##0");
               vals[11]=mega_weigh.ToString("#,###,##0");
               vals[12]=mega_acount.ToString("#,###,###,##0");
               vals[13]=mega_stdrun.ToString("#,###,##0.00");
-              bs_weigh=0;
-              if (mega_run>0) bs_weigh=mega_stdrun/mega_run*100;
-              vals[14]=bs_weigh.ToString("###,##0.00")+"%";
+              date_eff=0;
+              if (mega_run>0) date_eff=mega_stdrun/mega_run*100;
+              vals[14]=date_eff.ToString("###,##0.00")+"%";
               dt.Rows.Add(vals);
               vals=new object[16];
 

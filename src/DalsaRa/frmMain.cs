@@ -33,9 +33,9 @@ namespace DalsaRa
                         if (ThisVersion < FileVersion)
                         {
                             string myPath = NorleRio.MessLog.ApplicationPath() + "DalsaRa.exe";
-                            string NewPath = System.IO.Path.ChangeExtension(myPath, ".old");
-                            myFile.Delete(NewPath);
-                            System.IO.File.Move(myPath, NewPath);
+                            string OldPath = System.IO.Path.ChangeExtension(myPath, ".old");
+                            myFile.Delete(OldPath);
+                            System.IO.File.Move(myPath, OldPath);
                             try
                             {
                                 System.IO.File.Copy(NewSoftware, myPath);
@@ -43,7 +43,7 @@ namespace DalsaRa
                             catch
                             {
                                 // Puts the running program back, so the next start still finds it.
-                                System.IO.File.Move(NewPath, myPath);
+                                System.IO.File.Move(OldPath, myPath);
                                 throw;
                             }
                             bFound = true;
@@ -280,7 +280,7 @@ namespace DalsaRa
             frm.Dispose();
         }
 
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void editToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
         }

@@ -354,7 +354,7 @@ namespace NorleRio
                                 // If a value's ToString throws, the message is stored in its place
                                 // so the columns stay aligned.
                                 try { lst.Add(dr[f].ToString()); }
-                                catch (Exception labe) { lst.Add(labe.Message); }
+                                catch (Exception ex) { lst.Add(ex.Message); }
                             }
                             else lst.Add("");
                         }
