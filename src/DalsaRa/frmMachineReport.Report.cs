@@ -44,8 +44,7 @@ namespace DalsaRa
     {
       int Hours=tim / 100;
       double Minutes=(tim % 100) / 60.0;
-      double Rtn = Hours + Minutes;
-      return Rtn;
+      return Hours + Minutes;
     }
     double CalcHrs(SqlStmt stmt, string col)
     {

@@ -104,7 +104,7 @@ namespace NorleRio
                 }
                 // Dates convert to milliseconds since DateTime.MinValue; ToDateTime(double)
                 // reverses this.
-                if (o is DateTime) return ((DateTime)o).Ticks / 10000;
+                if (o is DateTime) return ((DateTime)o).Ticks / TimeSpan.TicksPerMillisecond;
                 return Convert.ToDouble(o);
             }
             catch
@@ -159,15 +159,15 @@ namespace NorleRio
                     return val;
                 }
                 if (o is bool) return ((bool)o) ? 1 : 0;
-                // Dates convert to whole minutes since DateTime.MinValue (600,000,000 ticks per
-                // minute); ToDateTime(int) reverses this. A date past an int of minutes gives def.
-                if (o is DateTime) return checked((int)(((DateTime)o).Ticks / 600000000L));
+                // Dates convert to whole minutes since DateTime.MinValue; ToDateTime(int) reverses
+                // this. A date past an int of minutes gives def.
+                if (o is DateTime) return checked((int)(((DateTime)o).Ticks / TimeSpan.TicksPerMinute));
                 if (o is double)
                 {
                     // Out-of-range doubles clamp to the int limits rather than overflowing;
                     // in-range values are rounded by Convert (2.5 gives 2, 3.5 gives 4).
-                    if ((double)o >= 2147483647D) return int.MaxValue;
-                    if ((double)o <= -2147483648D) return int.MinValue;
+                    if ((double)o >= int.MaxValue) return int.MaxValue;
+                    if ((double)o <= int.MinValue) return int.MinValue;
                 }
                 return Convert.ToInt32(o);
             }
@@ -205,13 +205,13 @@ namespace NorleRio
                 }
                 if (o is bool) return ((bool)o) ? 1L : 0L;
                 // Same minute count as ToInt32, without the int overflow for recent dates.
-                if (o is DateTime) return ((DateTime)o).Ticks / 600000000L;
+                if (o is DateTime) return ((DateTime)o).Ticks / TimeSpan.TicksPerMinute;
                 if (o is double)
                 {
                     // Clamps at the long limits; for floats, Convert.ToInt64 rounds to even like
                     // ToInt32.
-                    if ((double)o >= 9223372036854775807D) return long.MaxValue;
-                    if ((double)o <= -9223372036854775808D) return long.MinValue;
+                    if ((double)o >= long.MaxValue) return long.MaxValue;
+                    if ((double)o <= long.MinValue) return long.MinValue;
                 }
                 return Convert.ToInt64(o);
             }

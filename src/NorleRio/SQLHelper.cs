@@ -490,11 +490,11 @@ namespace NorleRio {
                 if (i != 0) {
                     final += ", ";
                 }
-                final += FieldFixUp((string)ColumnList[i]) + "=";
+                final += FieldFixUp(ColumnList[i]) + "=";
                 string value = ValueList[i].ToString();
                 // Empty values are always written as '' even when unquoted, so there is never a
                 // bare "=" with nothing after it.
-                if (((bool)QuotedList[i]) || value.Length == 0) {
+                if (QuotedList[i] || value.Length == 0) {
                     final += "'" + FixUp(value) + "'";
                 } else {
                     final += value;
@@ -524,7 +524,7 @@ namespace NorleRio {
                 if (i != 0) {
                     final += ", ";
                 }
-                final += FieldFixUp((string)ColumnList[i]);
+                final += FieldFixUp(ColumnList[i]);
             }
             final += ") " + mid + " (";
 
@@ -533,7 +533,7 @@ namespace NorleRio {
                     final += ", ";
                 }
                 string value = (string)ValueList[i];
-                if (((bool)QuotedList[i]) || value.Length == 0) {
+                if (QuotedList[i] || value.Length == 0) {
                     final += "'" + FixUp(value) + "'";
                 } else {
                     final += value;
@@ -556,7 +556,7 @@ namespace NorleRio {
             int size = 0;
             for (int i = 0; i < ValueList.Count; i++) {
                 int len = ((string)ValueList[i]).Length;
-                if (((bool)QuotedList[i]) || len == 0) {
+                if (QuotedList[i] || len == 0) {
                     len += 2;
                 }
                 size += len;
@@ -574,7 +574,7 @@ namespace NorleRio {
                     final += ", ";
                 }
                 string value = (string)ValueList[i];
-                if (((bool)QuotedList[i]) || value.Length == 0) {
+                if (QuotedList[i] || value.Length == 0) {
                     final += "'" + FixUp(value) + "'";
                 } else {
                     final += value;
@@ -610,7 +610,7 @@ namespace NorleRio {
                         item = (string)list[x];
                         // List items follow the column's quote flag, and empty items are always
                         // quoted.
-                        if (((bool)QuotedList[i]) || item.Length == 0) {
+                        if (QuotedList[i] || item.Length == 0) {
                             item = "'" + FixUp(item) + "'";
                         }
                         if (x > 0) {
@@ -618,7 +618,7 @@ namespace NorleRio {
                         }
                         inList += item;
                     }
-                    final += FieldFixUp((string)ColumnList[i]) + " in (" + inList + ")";
+                    final += FieldFixUp(ColumnList[i]) + " in (" + inList + ")";
                 } else {
                     if (i < CompareList.Count) {
                         comp = CompareList[i];
@@ -627,11 +627,11 @@ namespace NorleRio {
                     }
                     value = (string)ValueList[i];
                     // "= null" never matches in SQL, so an unquoted null test becomes "is".
-                    if (comp == "=" && !(bool)QuotedList[i] && value.ToLower() == "null") {
+                    if (comp == "=" && !QuotedList[i] && value.ToLower() == "null") {
                         comp = " is ";
                     }
-                    final += FieldFixUp((string)ColumnList[i]) + comp;
-                    if (((bool)QuotedList[i]) || value.Length == 0) {
+                    final += FieldFixUp(ColumnList[i]) + comp;
+                    if (QuotedList[i] || value.Length == 0) {
                         final += "'" + FixUp(value) + "'";
                     } else {
                         final += value;
